@@ -4,7 +4,6 @@
 // directory (an item a line: tab, name and data, tab-separated), and supplies the part of the web
 // forms design surface that Mono leaves unimplemented.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
