@@ -31,6 +31,9 @@ namespace Tests
 
 			Assert.Equal(sToolBox, Run("001", "\"" + sDirectory + "/Smart\" Install"));
 			Assert.Equal(sToolBox, Run("001", "\"" + sDirectory + "/Smart\" Install"));
+			// With no copy running, and Visual Studio 2005 the only one registered, 001 starts it.
+			File.Delete(Path.Combine(sDirectory, "toolbox.txt"));
+			Assert.Equal(sToolBox, Run("001", "\"" + sDirectory + "/Smart\" Install", false));
 		}
 
 		[Fact]
@@ -43,6 +46,9 @@ namespace Tests
 
 			File.WriteAllText(Path.Combine(sDirectory, "toolbox.txt"), sToolBox + "Smart Controls\tCalendar\tCalendar.dll\n");
 			Assert.Equal("General\tPointer\t\nSmart Controls\tPointer\t\nSmart Controls\tCalendar\tCalendar.dll\n", Run("002", ""));
+
+			File.WriteAllText(Path.Combine(sDirectory, "toolbox.txt"), sToolBox);
+			Assert.Equal("General\tPointer\t\n", Run("002", "", false));
 		}
 
 		[Fact]
@@ -72,20 +78,22 @@ namespace Tests
 			Assert.Equal(Unit.Pixel(124), oDatePicker.Width);
 		}
 
-		// Runs a program in the stand-in as the README does, and returns the toolbox it prints.
-		private string Run(string sProgram, string sArgs)
+		// Runs a program in the stand-in as the README does, and returns the toolbox it prints. A
+		// program that shows a message box waits for a click, so it is stopped after a minute.
+		private string Run(string sProgram, string sArgs, bool bRunning = true)
 		{
 			string sFile = Path.GetFullPath(sOutput + "../../../../" + sProgram + "_AddSmartControlToToolBar/" + sOutputPath + "AddSmartControlToToolBar.exe");
-			ProcessStartInfo oStart = new ProcessStartInfo("mono", "\"" + sOutput + "VisualStudio.exe\" \"" + sFile + "\" " + sArgs);
+			ProcessStartInfo oStart = new ProcessStartInfo("mono", "\"" + sOutput + "VisualStudio.exe\" " + (bRunning ? "" : "--not-running ") + "\"" + sFile + "\" " + sArgs);
 			oStart.UseShellExecute = false;
 			oStart.RedirectStandardOutput = true;
 			oStart.WorkingDirectory = sDirectory;
 			using(Process oProcess = Process.Start(oStart))
 			{
-				string sPrinted = oProcess.StandardOutput.ReadToEnd();
+				if(!oProcess.WaitForExit(60000))
+					oProcess.Kill();
 				oProcess.WaitForExit();
 				Assert.Equal(0, oProcess.ExitCode);
-				return sPrinted;
+				return oProcess.StandardOutput.ReadToEnd();
 			}
 		}
 	}

@@ -91,19 +91,22 @@ namespace AddSmartControlToToolBar {
 			// check to see if we were able to open an object
 			if(this.dteObject == null) {
 				Type dteType = Type.GetTypeFromProgID("VisualStudio.DTE.7.1");
-				this.dteObject = (EnvDTE.DTE)Activator.CreateInstance(dteType, true);
+				if(dteType != null)
+					this.dteObject = (EnvDTE.DTE)Activator.CreateInstance(dteType, true);
 			}
 
 			// check to see if we were able to open an object
 			if(this.dteObject == null) {
 				Type dteType = Type.GetTypeFromProgID("VisualStudio.DTE.7");
-				this.dteObject = (EnvDTE.DTE)Activator.CreateInstance(dteType, true);
+				if(dteType != null)
+					this.dteObject = (EnvDTE.DTE)Activator.CreateInstance(dteType, true);
 			}
 
 			// check to see if we were able to open an object
 			if(this.dteObject == null) {
 				Type dteType = Type.GetTypeFromProgID("VisualStudio.DTE.8.0");
-				this.dteObject = (EnvDTE.DTE)Activator.CreateInstance(dteType, true);
+				if(dteType != null)
+					this.dteObject = (EnvDTE.DTE)Activator.CreateInstance(dteType, true);
 			}
 
 			// this is the ToolBox windows id

@@ -93,21 +93,23 @@ namespace AddSmartControlToToolBar
                 {
                     //vs 2003
                     Type t = Type.GetTypeFromProgID("VisualStudio.DTE.7.1");
-                    // If this ProgID is not registered, t is null, CreateInstance throws, and the
-                    // outer catch shows the error.
-                    dteObject = (EnvDTE.DTE)Activator.CreateInstance(t, true);
+                    // If this ProgID is not registered, t is null and the next one is tried.
+                    if (t != null)
+                        dteObject = (EnvDTE.DTE)Activator.CreateInstance(t, true);
                 }
                 if (dteObject == null)
                 {
                     //vs 2002
                     Type t = Type.GetTypeFromProgID("VisualStudio.DTE.7");
-                    dteObject = (EnvDTE.DTE)Activator.CreateInstance(t, true);
+                    if (t != null)
+                        dteObject = (EnvDTE.DTE)Activator.CreateInstance(t, true);
                 }
                 if (dteObject == null)
                 {
                     //vs 2005
                     Type t = Type.GetTypeFromProgID("VisualStudio.DTE.8.0");
-                    dteObject = (EnvDTE.DTE)Activator.CreateInstance(t, true);
+                    if (t != null)
+                        dteObject = (EnvDTE.DTE)Activator.CreateInstance(t, true);
                 }
                 //get the object for the toolbox to find info about existing tabs...
                 this.ToolBoxWnd = dteObject.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}");

@@ -25,9 +25,12 @@ namespace VisualStudio
 		// One entry an item: its tab, name and data.
 		static List<string[]> oToolBox = new List<string[]>();
 
+		// False with --not-running: the tool finds no running copy and starts this one by its ProgID.
+		static bool bRunning = true;
+
 		/// <summary>
-		/// VisualStudio.exe TOOL.exe ARGS...: runs TOOL's Main against this toolbox, then saves and
-		/// prints the toolbox.
+		/// VisualStudio.exe [--not-running] TOOL.exe ARGS...: runs TOOL's Main against this toolbox,
+		/// then saves and prints the toolbox.
 		/// </summary>
 		static void Main(string[] args)
 		{
@@ -39,11 +42,15 @@ namespace VisualStudio
 
 			Harmony oHarmony = new Harmony("VisualStudio");
 			oHarmony.Patch(typeof(Marshal).GetMethod("GetActiveObject"), new HarmonyMethod(typeof(Program), "GetActiveObject"));
+			oHarmony.Patch(typeof(Type).GetMethod("GetTypeFromProgID", new Type[] { typeof(string) }), new HarmonyMethod(typeof(Program), "GetTypeFromProgID"));
+			oHarmony.Patch(typeof(Activator).GetMethod("CreateInstance", new Type[] { typeof(Type), typeof(bool) }), new HarmonyMethod(typeof(Program), "CreateInstance"));
 			OpenDesignSurface();
 
-			string[] sArgs = new string[args.Length - 1];
-			Array.Copy(args, 1, sArgs, 0, sArgs.Length);
-			AppDomain.CurrentDomain.ExecuteAssembly(args[0], sArgs);
+			int iTool = args[0] == "--not-running" ? 1 : 0;
+			bRunning = iTool == 0;
+			string[] sArgs = new string[args.Length - 1 - iTool];
+			Array.Copy(args, 1 + iTool, sArgs, 0, sArgs.Length);
+			AppDomain.CurrentDomain.ExecuteAssembly(args[iTool], sArgs);
 
 			List<string> oLines = new List<string>();
 			foreach(string[] oItem in oToolBox)
@@ -75,10 +82,27 @@ namespace VisualStudio
 			return false;
 		}
 
-		// The running object table: this process's DTE is the running Visual Studio.
+		// The running object table: this process's DTE is the running Visual Studio, unless
+		// --not-running, when Mono's lookup throws as Windows does for a copy that is not running.
 		static bool GetActiveObject(string progID, ref object __result)
 		{
-			if(progID != "VisualStudio.DTE")
+			if(!bRunning || progID != "VisualStudio.DTE")
+				return true;
+			__result = Automation.Create(typeof(EnvDTE.DTE), null);
+			return false;
+		}
+
+		// The registry: this copy is registered as Visual Studio 2005 alone; other ProgIDs are not found.
+		static bool GetTypeFromProgID(string progID, ref Type __result)
+		{
+			__result = progID == "VisualStudio.DTE.8.0" ? typeof(EnvDTE.DTEClass) : null;
+			return false;
+		}
+
+		// Starting the registered copy gives this process's DTE.
+		static bool CreateInstance(Type type, ref object __result)
+		{
+			if(type != typeof(EnvDTE.DTEClass))
 				return true;
 			__result = Automation.Create(typeof(EnvDTE.DTE), null);
 			return false;
