@@ -110,8 +110,7 @@ namespace AddSmartControlToToolBar {
 			}
 
 			// this is the ToolBox windows id
-			string sGuid				= "{B1E99781-AB81-11D0-B683-00AA00A3EE26}";
-			this.ToolBoxWnd				= this.dteObject.Windows.Item(sGuid);
+			this.ToolBoxWnd				= this.dteObject.Windows.Item(EnvDTE.Constants.vsWindowKindToolbox);
 
 			// get a handle on the ToolBoxTabs
 			this.tlbTabs				= ((EnvDTE.ToolBox)this.ToolBoxWnd.Object).ToolBoxTabs;

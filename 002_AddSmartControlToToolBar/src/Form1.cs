@@ -112,7 +112,7 @@ namespace AddSmartControlToToolBar
                         dteObject = (EnvDTE.DTE)Activator.CreateInstance(t, true);
                 }
                 //get the object for the toolbox to find info about existing tabs...
-                this.ToolBoxWnd = dteObject.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}");
+                this.ToolBoxWnd = dteObject.Windows.Item(EnvDTE.Constants.vsWindowKindToolbox);
                 tlbTabs = ((ToolBox)this.ToolBoxWnd.Object).ToolBoxTabs;
 
                 tlbTab = null;

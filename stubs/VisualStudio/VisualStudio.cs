@@ -20,7 +20,6 @@ namespace VisualStudio
 	public class Program
 	{
 		const string TOOLBOX_FILE = "toolbox.txt";
-		const string TOOLBOX_GUID = "{B1E99781-AB81-11D0-B683-00AA00A3EE26}";
 
 		// One entry an item: its tab, name and data.
 		static List<string[]> oToolBox = new List<string[]>();
@@ -153,7 +152,7 @@ namespace VisualStudio
 					case "ToolBoxItem.Select":
 						return null;
 					case "Windows.Item":
-						if(!TOOLBOX_GUID.Equals(oArgs[0]))
+						if(!EnvDTE.Constants.vsWindowKindToolbox.Equals(oArgs[0]))
 							throw new ArgumentException("No window has this guid.", "index");
 						return Create(typeof(EnvDTE.Window), null);
 					case "Window.get_Object":
