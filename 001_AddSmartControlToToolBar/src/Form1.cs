@@ -73,7 +73,7 @@ namespace AddSmartControlToToolBar {
 				sPath += sFile + " ";
 
 			// The constructor does all the work. The form is never shown and no message loop runs.
-			Form1		acControl	= new Form1(sPath.TrimEnd());
+			new Form1(sPath.TrimEnd());
 
 			System.Windows.Forms.Application.Exit();
 		}

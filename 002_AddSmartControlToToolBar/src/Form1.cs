@@ -72,7 +72,7 @@ namespace AddSmartControlToToolBar
         {
             // All the work happens inside the constructor. The form is never shown and no message
             // loop runs.
-            Form1 frm = new Form1();
+            new Form1();
             Application.Exit();
         }
     
