@@ -116,22 +116,22 @@ namespace AddSmartControlToToolBar {
 			this.tlbTabs				= ((EnvDTE.ToolBox)this.ToolBoxWnd.Object).ToolBoxTabs;
 
 			// get a handle on our new tab
-			int			siIndex			= 1;
-			bool		sbFound			= false;
+			int			iIndex			= 1;
+			bool		bFound			= false;
 
 			// Toolbox tab collections are indexed from 1 through Count.
-			for(siIndex = 1;siIndex <= this.tlbTabs.Count;siIndex++) {
-				this.tlbTab				= this.tlbTabs.Item(siIndex);
+			for(iIndex = 1;iIndex <= this.tlbTabs.Count;iIndex++) {
+				this.tlbTab				= this.tlbTabs.Item(iIndex);
 				// The match is exact and case-sensitive.
 				if(this.tlbTab.Name.Equals(TAB_NAME)) {
-					sbFound	= true;
+					bFound	= true;
 					break;
 				}
 			}
 
 			// Only a newly created tab receives the library. If the tab already exists, nothing is
 			// added, so rerunning does not add a second item.
-			if(!sbFound) {
+			if(!bFound) {
 				// create a new tab
 				this.tlbTab				= this.tlbTabs.Add(TAB_NAME);
 				this.ToolBoxWnd.Visible	= true;
