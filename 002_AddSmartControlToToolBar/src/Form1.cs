@@ -26,7 +26,7 @@ namespace AddSmartControlToToolBar
 			//
 			InitializeComponent();
 
-            RemoveSmartDatePickerToToolBox();
+            RemoveSmartDatePickerFromToolBox();
 		}
 
 		/// <summary>
@@ -76,7 +76,7 @@ namespace AddSmartControlToToolBar
             Application.Exit();
         }
     
-        private void RemoveSmartDatePickerToToolBox()
+        private void RemoveSmartDatePickerFromToolBox()
         {
             try
             {
@@ -116,13 +116,13 @@ namespace AddSmartControlToToolBar
                 tlbTabs = ((ToolBox)this.ToolBoxWnd.Object).ToolBoxTabs;
 
                 tlbTab = null;
-                int total;
+                int index;
                 bool bFound = false;
                 // Toolbox tab indexes are 1-based, so the loop runs from 1 through Count
                 // inclusive.
-                for (total = 1; total <= tlbTabs.Count; total++)
+                for (index = 1; index <= tlbTabs.Count; index++)
                 {
-                    tlbTab = tlbTabs.Item(total);
+                    tlbTab = tlbTabs.Item(index);
                     if (tlbTab.Name.Equals(TAB_NAME))
                     {
                         //the tab is found...
@@ -133,10 +133,10 @@ namespace AddSmartControlToToolBar
                 if (bFound)
                 {
                     // This search runs again because the first loop only sets bFound.
-                    for (total = 1; total <= tlbTabs.Count; total++)
+                    for (index = 1; index <= tlbTabs.Count; index++)
                     {
                         //get the tab indicated...
-                        tlbTab = tlbTabs.Item(total);
+                        tlbTab = tlbTabs.Item(index);
                         if (tlbTab.Name.Equals(TAB_NAME))
                         {
                             //find the name of the control
