@@ -148,9 +148,9 @@ namespace AddSmartControlToToolBar {
 				// add the item to the toolbox tab
 				// we need to check to see if the path supplied is the base directory
 				if(this.msPath.EndsWith("\\"))
-					this.msPath += "Dll\\SmartDatePicker.dll";
+					this.msPath += "Dll\\" + CONTROL_NAME;
 				else
-					this.msPath += "\\Dll\\SmartDatePicker.dll";
+					this.msPath += "\\Dll\\" + CONTROL_NAME;
 
 				// For a path of "D:\Tools" or "D:\Tools\", this yields
 				// "D:\Tools\Dll\SmartDatePicker.dll". TAB_NAME is also used as the item's name.
